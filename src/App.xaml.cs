@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace IE
+{
+    public partial class App : Application
+    {
+    }
+}
