@@ -78,7 +78,7 @@ namespace IE
 				}
 
 	            var duplicates = (from x in (from s in generalTable.AsEnumerable().Cast<DataRow>()
-	                                 where Conversions.ToInteger(s.ItemArray[0]) == 1
+	                                 where HasPrefix1(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
 	                                     Prefix = Conversions.ToString(x.ItemArray[0])
@@ -95,7 +95,7 @@ namespace IE
 					// LastOrDefault picks the last row holding the repeated prefix. The message
 					// therefore points at the later copy, not the first occurrence.
 					foundRow = ((from s in generalTable.Rows.Cast<DataRow>()
-						       where Conversions.ToInteger(s.ItemArray[0]) == 1 && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
+						       where HasPrefix1(s) && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
 						       select s).LastOrDefault<DataRow>());
 					Interaction.MsgBox("Duplicated prefix id: '" + duplicate.PrefixGroup.Prefix + "' in line number: " + Conversions.ToString(checked(generalTable.Rows.IndexOf(foundRow) + 2)) + " in sheet 'General'.", MsgBoxStyle.Exclamation, CustomModule.AppMsg);
 					EndProcess();
@@ -112,7 +112,7 @@ namespace IE
 					return;
 				}
 	            duplicates = (from x in (from s in invoiceTable.AsEnumerable().Cast<DataRow>()
-	                                 where Conversions.ToInteger(s.ItemArray[0]) == 1
+	                                 where HasPrefix2(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
 	                                     Prefix = Conversions.ToString(x.ItemArray[0])
@@ -127,7 +127,7 @@ namespace IE
 				if (!Information.IsNothing(duplicate))
 				{
 					foundRow = ((from s in invoiceTable.Rows.Cast<DataRow>()
-						       where Conversions.ToInteger(s.ItemArray[0]) == 1 && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
+						       where HasPrefix2(s) && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
 						       select s).LastOrDefault<DataRow>());
 					Interaction.MsgBox("Duplicated prefix id: '" + duplicate.PrefixGroup.Prefix + "' in line number: " + Conversions.ToString(checked(invoiceTable.Rows.IndexOf(foundRow) + 2)) + " in sheet 'Invoice'.", MsgBoxStyle.Exclamation, CustomModule.AppMsg);
 					EndProcess();
@@ -143,7 +143,7 @@ namespace IE
 					return;
 				}
 	            duplicates = (from x in (from s in paymentTable.AsEnumerable().Cast<DataRow>()
-	                                 where Conversions.ToInteger(s.ItemArray[0]) == 1
+	                                 where HasPrefix3(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
 	                                     Prefix = Conversions.ToString(x.ItemArray[0])
@@ -158,7 +158,7 @@ namespace IE
 				if (!Information.IsNothing(duplicate))
 				{
 					foundRow = ((from s in paymentTable.Rows.Cast<DataRow>()
-						       where Conversions.ToInteger(s.ItemArray[0]) == 1 && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
+						       where HasPrefix3(s) && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
 						       select s).LastOrDefault<DataRow>());
 					Interaction.MsgBox("Duplicated prefix id: '" + duplicate.PrefixGroup.Prefix + "' in line number: " + Conversions.ToString(checked(paymentTable.Rows.IndexOf(foundRow) + 2)) + " in sheet 'Payment'.", MsgBoxStyle.Exclamation, CustomModule.AppMsg);
 					EndProcess();
@@ -174,7 +174,7 @@ namespace IE
 					return;
 				}
 	            duplicates = (from x in (from s in receiptTable.AsEnumerable().Cast<DataRow>()
-	                                 where Conversions.ToInteger(s.ItemArray[0]) == 1
+	                                 where HasPrefix4(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
 	                                     Prefix = Conversions.ToString(x.ItemArray[0])
@@ -189,7 +189,7 @@ namespace IE
 				if (!Information.IsNothing(duplicate))
 				{
 					foundRow = ((from s in receiptTable.Rows.Cast<DataRow>()
-						       where Conversions.ToInteger(s.ItemArray[0]) == 1 && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
+						       where HasPrefix4(s) && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
 						       select s).LastOrDefault<DataRow>());
 					Interaction.MsgBox("Duplicated prefix id: '" + duplicate.PrefixGroup.Prefix + "' in line number: " + Conversions.ToString(checked(receiptTable.Rows.IndexOf(foundRow) + 2)) + " in sheet 'Receipt'.", MsgBoxStyle.Exclamation, CustomModule.AppMsg);
 					EndProcess();
@@ -205,7 +205,7 @@ namespace IE
 					return;
 				}
 	            duplicates = (from x in (from s in journalTable.AsEnumerable().Cast<DataRow>()
-	                                 where Conversions.ToInteger(s.ItemArray[0]) == 1
+	                                 where HasPrefix5(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
 	                                     Prefix = Conversions.ToString(x.ItemArray[0])
@@ -220,7 +220,7 @@ namespace IE
 				if (!Information.IsNothing(duplicate))
 				{
 					foundRow = ((from s in journalTable.Rows.Cast<DataRow>()
-						       where Conversions.ToInteger(s.ItemArray[0]) == 1 && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
+						       where HasPrefix5(s) && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
 						       select s).LastOrDefault<DataRow>());
 					Interaction.MsgBox("Duplicated prefix id: '" + duplicate.PrefixGroup.Prefix + "' in line number: " + Conversions.ToString(checked(journalTable.Rows.IndexOf(foundRow) + 2)) + " in sheet 'Journal'.", MsgBoxStyle.Exclamation, CustomModule.AppMsg);
 					EndProcess();
@@ -236,7 +236,7 @@ namespace IE
 					return;
 				}
 	            duplicates = (from x in (from s in posInvoiceTable.AsEnumerable().Cast<DataRow>()
-	                                 where Conversions.ToInteger(s.ItemArray[0]) == 1
+	                                 where HasPrefix6(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
 	                                     Prefix = Conversions.ToString(x.ItemArray[0])
@@ -251,7 +251,7 @@ namespace IE
 				if (!Information.IsNothing(duplicate))
 				{
 					foundRow = ((from s in posInvoiceTable.Rows.Cast<DataRow>()
-						       where Conversions.ToInteger(s.ItemArray[0]) == 1 && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
+						       where HasPrefix6(s) && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
 						       select s).LastOrDefault<DataRow>());
 					Interaction.MsgBox("Duplicated prefix id: '" + duplicate.PrefixGroup.Prefix + "' in line number: " + Conversions.ToString(checked(posInvoiceTable.Rows.IndexOf(foundRow) + 2)) + " in sheet 'POS Invoice'.", MsgBoxStyle.Exclamation, CustomModule.AppMsg);
 					EndProcess();
@@ -267,7 +267,7 @@ namespace IE
 					return;
 				}
 	            duplicates = (from x in (from s in itemTable.AsEnumerable().Cast<DataRow>()
-	                                 where Conversions.ToInteger(s.ItemArray[0]) == 1
+	                                 where HasPrefix7(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
 	                                     Prefix = Conversions.ToString(x.ItemArray[0])
@@ -282,7 +282,7 @@ namespace IE
 				if (!Information.IsNothing(duplicate))
 				{
 					foundRow = ((from s in itemTable.Rows.Cast<DataRow>()
-						       where Conversions.ToInteger(s.ItemArray[0]) == 1 && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
+						       where HasPrefix7(s) && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
 						       select s).LastOrDefault<DataRow>());
 					Interaction.MsgBox("Duplicated prefix id: '" + duplicate.PrefixGroup.Prefix + "' in line number: " + Conversions.ToString(checked(itemTable.Rows.IndexOf(foundRow) + 2)) + " in sheet 'Item'.", MsgBoxStyle.Exclamation, CustomModule.AppMsg);
 					EndProcess();
@@ -298,7 +298,7 @@ namespace IE
 					return;
 				}
 	            duplicates = (from x in (from s in posCardTable.AsEnumerable().Cast<DataRow>()
-	                                 where Conversions.ToInteger(s.ItemArray[0]) == 1
+	                                 where HasPrefix8(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
 	                                     Prefix = Conversions.ToString(x.ItemArray[0])
@@ -313,7 +313,7 @@ namespace IE
 				if (!Information.IsNothing(duplicate))
 				{
 					foundRow = ((from s in posCardTable.Rows.Cast<DataRow>()
-						       where Conversions.ToInteger(s.ItemArray[0]) == 1 && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
+						       where HasPrefix8(s) && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
 						       select s).LastOrDefault<DataRow>());
 					Interaction.MsgBox("Duplicated prefix id: '" + duplicate.PrefixGroup.Prefix + "' in line number: " + Conversions.ToString(checked(posCardTable.Rows.IndexOf(foundRow) + 2)) + " in sheet 'POS Card'.", MsgBoxStyle.Exclamation, CustomModule.AppMsg);
 					EndProcess();
@@ -329,7 +329,7 @@ namespace IE
 					return;
 				}
 	            duplicates = (from x in (from s in posCardTransTable.AsEnumerable().Cast<DataRow>()
-	                                 where Conversions.ToInteger(s.ItemArray[0]) == 1
+	                                 where HasPrefix9(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
 	                                     Prefix = Conversions.ToString(x.ItemArray[0])
@@ -344,7 +344,7 @@ namespace IE
 				if (!Information.IsNothing(duplicate))
 				{
 					foundRow = ((from s in posCardTransTable.Rows.Cast<DataRow>()
-						       where Conversions.ToInteger(s.ItemArray[0]) == 1 && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
+						       where HasPrefix9(s) && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
 						       select s).LastOrDefault<DataRow>());
 					Interaction.MsgBox("Duplicated prefix id: '" + duplicate.PrefixGroup.Prefix + "' in line number: " + Conversions.ToString(checked(posCardTransTable.Rows.IndexOf(foundRow) + 2)) + " in sheet 'POS Card Trans'.", MsgBoxStyle.Exclamation, CustomModule.AppMsg);
 					EndProcess();
@@ -360,7 +360,7 @@ namespace IE
 					return;
 				}
 	            duplicates = (from x in (from s in itemMasterTable.AsEnumerable().Cast<DataRow>()
-	                                 where Conversions.ToInteger(s.ItemArray[0]) == 1
+	                                 where HasPrefix10(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
 	                                     Prefix = Conversions.ToString(x.ItemArray[0])
@@ -375,7 +375,7 @@ namespace IE
 				if (!Information.IsNothing(duplicate))
 				{
 					foundRow = ((from s in itemMasterTable.Rows.Cast<DataRow>()
-						       where Conversions.ToInteger(s.ItemArray[0]) == 1 && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
+						       where HasPrefix10(s) && Conversions.ToString(s.ItemArray[0]) == duplicate.PrefixGroup.Prefix
 						       select s).LastOrDefault<DataRow>());
 					Interaction.MsgBox("Duplicated prefix id: '" + duplicate.PrefixGroup.Prefix + "' in line number: " + Conversions.ToString(checked(itemMasterTable.Rows.IndexOf(foundRow) + 2)) + " in sheet 'Item Master'.", MsgBoxStyle.Exclamation, CustomModule.AppMsg);
 					EndProcess();
@@ -384,54 +384,54 @@ namespace IE
 				(from s in generalTable.Rows.Cast<DataRow>()
 				select s).ToList<DataRow>().ForEach(delegate(DataRow row)
 				{
-					// All ten sheets go into the same table, in this order. ImportRow copies the
-					// values and the row state, and matches columns by name.
-					Ds.Tables[0].ImportRow(row);
+					// All ten sheets go into the same table, in this order. AddPrefixRow adds the
+					// values by position, in the table's column order.
+					AddPrefixRow(row);
 				});
 				(from s in invoiceTable.Rows.Cast<DataRow>()
 				select s).ToList<DataRow>().ForEach(delegate(DataRow row)
 				{
-					Ds.Tables[0].ImportRow(row);
+					AddPrefixRow(row);
 				});
 				(from s in paymentTable.Rows.Cast<DataRow>()
 				select s).ToList<DataRow>().ForEach(delegate(DataRow row)
 				{
-					Ds.Tables[0].ImportRow(row);
+					AddPrefixRow(row);
 				});
 				(from s in receiptTable.Rows.Cast<DataRow>()
 				select s).ToList<DataRow>().ForEach(delegate(DataRow row)
 				{
-					Ds.Tables[0].ImportRow(row);
+					AddPrefixRow(row);
 				});
 				(from s in journalTable.Rows.Cast<DataRow>()
 				select s).ToList<DataRow>().ForEach(delegate(DataRow row)
 				{
-					Ds.Tables[0].ImportRow(row);
+					AddPrefixRow(row);
 				});
 				(from s in posInvoiceTable.Rows.Cast<DataRow>()
 				select s).ToList<DataRow>().ForEach(delegate(DataRow row)
 				{
-					Ds.Tables[0].ImportRow(row);
+					AddPrefixRow(row);
 				});
 				(from s in itemTable.Rows.Cast<DataRow>()
 				select s).ToList<DataRow>().ForEach(delegate(DataRow row)
 				{
-					Ds.Tables[0].ImportRow(row);
+					AddPrefixRow(row);
 				});
 				(from s in posCardTable.Rows.Cast<DataRow>()
 				select s).ToList<DataRow>().ForEach(delegate(DataRow row)
 				{
-					Ds.Tables[0].ImportRow(row);
+					AddPrefixRow(row);
 				});
 				(from s in posCardTransTable.Rows.Cast<DataRow>()
 				select s).ToList<DataRow>().ForEach(delegate(DataRow row)
 				{
-					Ds.Tables[0].ImportRow(row);
+					AddPrefixRow(row);
 				});
 				(from s in itemMasterTable.Rows.Cast<DataRow>()
 				select s).ToList<DataRow>().ForEach(delegate(DataRow row)
 				{
-					Ds.Tables[0].ImportRow(row);
+					AddPrefixRow(row);
 				});
 				// The total row count sets the range of the progress bar. The counter starts at 1
 				// and is advanced once per row in the loop below.
@@ -440,8 +440,8 @@ namespace IE
 				// BeginInvoke queues the call on the form's UI thread and returns without waiting
 				// for it.
 				BeginInvoke(new MethodInvoker(this.ProgressBar));
-				// ImportRow keeps each source row's RowState. AcceptChanges turns them all into
-				// Unchanged so that the SetModified calls below are valid.
+				// AddPrefixRow leaves each row Added. AcceptChanges turns them all into
+				// Unchanged so that the SetModified and SetAdded calls below are valid.
 				Ds.Tables[0].AcceptChanges();
 				foreach (DataRow role in Ds.Tables[0].Rows)
 				{
@@ -451,18 +451,25 @@ namespace IE
 					checked
 					{
 						this.CountImportImport++;
-						// SetModified only works on a row whose state is Unchanged and throws
-						// InvalidOperationException otherwise. That is why AcceptChanges runs on
-						// the table before this loop. The Modified state makes Da[0].Update send
-						// an UPDATE for every row rather than an INSERT.
-						role.SetModified();
+						// R_1 checked means add and update: a prefix already saved is marked
+						// Modified and a new one Added. Unchecked, only new prefixes are marked
+						// Added, and existing ones stay Unchanged, so Da[0].Update leaves them.
+						if (R_1.Checked)
+						{
+							if (!Information.IsNothing(procedureSet.Tables[0].Rows.Find(role[0])))
+								role.SetModified();
+							else
+								role.SetAdded();
+						}
+						else if (Information.IsNothing(procedureSet.Tables[0].Rows.Find(role[0])))
+							role.SetAdded();
 						// The one-millisecond pause yields the thread on every row, so the total
 						// import time grows by at least the number of rows in milliseconds.
 						Thread.Sleep(1);
 					}
 				}
-				// Same rule as for Ds.Tables[0]: accept first, then mark every row Modified so
-				// that Da[1].Update writes all of them as updates.
+				// Accept first, then mark every row of Ds.Tables[1] Modified so that
+				// Da[1].Update writes all of them as updates.
 				Ds.Tables[1].AcceptChanges();
 				(from s in Ds.Tables[1].Rows.Cast<DataRow>()
 				select s).ToList<DataRow>().ForEach(delegate(DataRow row)
@@ -473,8 +480,12 @@ namespace IE
 				IsUpdateDatabase = true;
 				// The command builder generates the INSERT, UPDATE and DELETE commands for Da[0]
 				// from its select command. It has to exist before Update is called, even though
-				// the variable is not read again.
+				// the variable is not read again. Each row's original values are the workbook's,
+				// not the database's, so its UPDATE finds the row by its key alone and sets every
+				// column.
 				MySqlCommandBuilder builder = new MySqlCommandBuilder(Da[0]);
+				builder.ConflictOption = ConflictOption.OverwriteChanges;
+				builder.SetAllValues = true;
 				// With this set, a row that fails to save gets its RowError filled in and the
 				// update moves on to the next row. Without it, the first failing row would raise
 				// an exception into the catch below and Ds.Tables[1] would not be written.
