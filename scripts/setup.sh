@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
-# Installs what is missing with apt, starts MariaDB, loads the schema and builds SYS_IE and its
-# tests.
+# Installs what is missing with apt, starts MariaDB, loads the schema and builds SYS_IE, its
+# tests and IE.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 need=()
@@ -14,3 +14,4 @@ fi
 mysqladmin ping >/dev/null 2>&1 || service mariadb start
 mysql -u root < SYS_IE/schema.sql
 dotnet build tests/SYS_IE.Tests.csproj -c Release
+dotnet build src/IE.csproj -c Release

@@ -110,8 +110,8 @@ namespace IE
 
         /// <summary>
         /// Walks the lines from last to first and stops before index 0, so the first line is never
-        /// parsed. This leaves the points in reverse file order, which the Reverse call in
-        /// ShowPanel_DocumentCompleted undoes.
+        /// parsed. This leaves the dates and the points in reverse file order, oldest first, in
+        /// the same order.
         /// </summary>
         private void A()
         {
@@ -139,7 +139,7 @@ namespace IE
                 this.T = this.T + Data[1] + ",\r\n";
                 // The order is O from field three, C from field two, H from field four and L from
                 // field five, so the file's columns are taken as date, close, open, high, low.
-                N.Add(new J { O = Data[5], C =Data[3], H=Data[9], L=Data[7]}); ;
+                N.Add(new J { O = Data[5], C =Data[3], H=Data[7], L=Data[9]}); ;
             }
         }
 
@@ -150,7 +150,6 @@ namespace IE
         private void ShowPanel_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
             A();
-            N.Reverse();
             JavaScriptSerializer serializerTo = new JavaScriptSerializer();
             string data_To = serializerTo.Serialize(N);
             var t = this.T.Insert(0, "").Insert(this.T.Length - 1, ""); ;
