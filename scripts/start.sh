@@ -3,7 +3,6 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 bash scripts/setup.sh
-export MONO_IOMAP=all
 if [ -n "${DISPLAY:-}" ]; then
   exec mono SYS_IE/bin/Release/net48/SYS_IE.exe
 fi
