@@ -495,9 +495,19 @@ namespace IE
 				// ContinueUpdateOnError, so a failing row here ends in the catch block.
 				builder = new MySqlCommandBuilder(Da[1]);
 				Da[1].Update(Ds.Tables[1]);
+				// Rows of Ds.Tables[0] that failed to save keep their RowError: the first is
+				// reported and the form stays open, as after the checks above.
+				DataRow[] failedRows = Ds.Tables[0].GetErrors();
+				if (failedRows.Length > 0)
+				{
+					Interaction.MsgBox(Conversions.ToString(failedRows.Length) + " of " + Conversions.ToString(CountRows) + " records were not saved. Prefix id: '" + Conversions.ToString(failedRows[0][0]) + "': " + failedRows[0].RowError, MsgBoxStyle.Critical, CustomModule.AppMsg);
+					EndProcess();
+					return;
+				}
 				// One last label refresh, queued after both updates have finished.
 				BeginInvoke(new MethodInvoker(this.LabelDataGrid));
-				// The form closes only when both adapter updates return without throwing.
+				// The form closes only when both adapter updates return without throwing and
+				// every row of Ds.Tables[0] was saved.
 				this.CloseForm("import");
 			}
 			catch (Exception ex)

@@ -90,6 +90,22 @@ namespace SYS_IE.Tests
         }
 
         [Fact]
+        public void PrefixTheDatabaseRefusesIsReportedWithTheFormIdle()
+        {
+            Execute("INSERT INTO mt_prefix VALUES ('CAFE', 'Old cafe', 'OC', 4, 90)");
+            string path = Workbook(new Dictionary<string, object[][]>
+            {
+                ["General"] = new[] { new object[] { "GEN", "General journal", "G", 6, 1 } },
+                ["Invoice"] = new[] { new object[] { "CAFÉ", "Cafe invoice", "CF", 6, 1 } }
+            });
+
+            string message = Import(path, true, whenIdle: AssertIdle);
+
+            Assert.StartsWith("1 of 2 records were not saved. Prefix id: 'CAFÉ': ", message);
+            Assert.Equal(new[] { "CAFE|Old cafe|OC|4|90", "GEN|General journal|G|6|1" }, Saved());
+        }
+
+        [Fact]
         public void WorkbookWithoutASheetEndsInTheErrorMessageWithTheFormIdle()
         {
             string path = Workbook(new Dictionary<string, object[][]>
