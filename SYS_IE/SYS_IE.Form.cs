@@ -25,7 +25,7 @@ namespace IE
         public string FilePath;
         public string ProgressValue = "prefix";
         public int CountRows;
-        public int CountImportImport;
+        public int CountImport;
         public bool IsUpdateDatabase;
 
         internal TextBox txtFile = new TextBox { Name = "txtFile", Location = new Point(12, 14), Width = 380 };
@@ -123,9 +123,9 @@ namespace IE
         /// </summary>
         public void LabelDataGrid()
         {
-            lblLoading.Text = "Now importing " + ProgressValue + " " + Conversions.ToString(checked(CountImportImport - 1)) + " of " + Conversions.ToString(CountRows) + " records";
-            lblPer.Text = ((double)checked((CountImportImport - 1) * 100) / (double)CountRows).ToString("0.##") + " %";
-            pbPro.Value = Math.Max(pbPro.Minimum, Math.Min(pbPro.Maximum, CountImportImport - 1));
+            lblLoading.Text = "Now importing " + ProgressValue + " " + Conversions.ToString(checked(CountImport - 1)) + " of " + Conversions.ToString(CountRows) + " records";
+            lblPer.Text = ((double)checked((CountImport - 1) * 100) / (double)CountRows).ToString("0.##") + " %";
+            pbPro.Value = Math.Max(pbPro.Minimum, Math.Min(pbPro.Maximum, CountImport - 1));
         }
 
         /// <summary>

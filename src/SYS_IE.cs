@@ -77,7 +77,7 @@ namespace IE
 					return;
 				}
 
-	            var duplicates = (from x in (from s in generalTable.AsEnumerable().Cast<DataRow>()
+	            var duplicates = (from x in (from s in generalTable.AsEnumerable()
 	                                 where HasPrefix1(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
@@ -111,7 +111,7 @@ namespace IE
 					EndProcess();
 					return;
 				}
-	            duplicates = (from x in (from s in invoiceTable.AsEnumerable().Cast<DataRow>()
+	            duplicates = (from x in (from s in invoiceTable.AsEnumerable()
 	                                 where HasPrefix2(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
@@ -142,7 +142,7 @@ namespace IE
 					EndProcess();
 					return;
 				}
-	            duplicates = (from x in (from s in paymentTable.AsEnumerable().Cast<DataRow>()
+	            duplicates = (from x in (from s in paymentTable.AsEnumerable()
 	                                 where HasPrefix3(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
@@ -173,7 +173,7 @@ namespace IE
 					EndProcess();
 					return;
 				}
-	            duplicates = (from x in (from s in receiptTable.AsEnumerable().Cast<DataRow>()
+	            duplicates = (from x in (from s in receiptTable.AsEnumerable()
 	                                 where HasPrefix4(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
@@ -204,7 +204,7 @@ namespace IE
 					EndProcess();
 					return;
 				}
-	            duplicates = (from x in (from s in journalTable.AsEnumerable().Cast<DataRow>()
+	            duplicates = (from x in (from s in journalTable.AsEnumerable()
 	                                 where HasPrefix5(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
@@ -235,7 +235,7 @@ namespace IE
 					EndProcess();
 					return;
 				}
-	            duplicates = (from x in (from s in posInvoiceTable.AsEnumerable().Cast<DataRow>()
+	            duplicates = (from x in (from s in posInvoiceTable.AsEnumerable()
 	                                 where HasPrefix6(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
@@ -266,7 +266,7 @@ namespace IE
 					EndProcess();
 					return;
 				}
-	            duplicates = (from x in (from s in itemTable.AsEnumerable().Cast<DataRow>()
+	            duplicates = (from x in (from s in itemTable.AsEnumerable()
 	                                 where HasPrefix7(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
@@ -297,7 +297,7 @@ namespace IE
 					EndProcess();
 					return;
 				}
-	            duplicates = (from x in (from s in posCardTable.AsEnumerable().Cast<DataRow>()
+	            duplicates = (from x in (from s in posCardTable.AsEnumerable()
 	                                 where HasPrefix8(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
@@ -328,7 +328,7 @@ namespace IE
 					EndProcess();
 					return;
 				}
-	            duplicates = (from x in (from s in posCardTransTable.AsEnumerable().Cast<DataRow>()
+	            duplicates = (from x in (from s in posCardTransTable.AsEnumerable()
 	                                 where HasPrefix9(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
@@ -359,7 +359,7 @@ namespace IE
 					EndProcess();
 					return;
 				}
-	            duplicates = (from x in (from s in itemMasterTable.AsEnumerable().Cast<DataRow>()
+	            duplicates = (from x in (from s in itemMasterTable.AsEnumerable()
 	                                 where HasPrefix10(s)
 	                                 select s).GroupBy((DataRow x) => new
 	                                 {
@@ -436,33 +436,33 @@ namespace IE
 				// The total row count sets the range of the progress bar. The counter starts at 1
 				// and is advanced once per row in the loop below.
 				this.CountRows = Ds.Tables[0].Rows.Count;
-				this.CountImportImport = 1;
+				this.CountImport = 1;
 				// BeginInvoke queues the call on the form's UI thread and returns without waiting
 				// for it.
 				BeginInvoke(new MethodInvoker(this.ProgressBar));
 				// AddPrefixRow leaves each row Added. AcceptChanges turns them all into
 				// Unchanged so that the SetModified and SetAdded calls below are valid.
 				Ds.Tables[0].AcceptChanges();
-				foreach (DataRow role in Ds.Tables[0].Rows)
+				foreach (DataRow row in Ds.Tables[0].Rows)
 				{
-					// Each queued label refresh reads CountImportImport whenever it actually runs,
+					// Each queued label refresh reads CountImport whenever it actually runs,
 					// so the number shown can lag behind the loop.
 					BeginInvoke(new MethodInvoker(this.LabelDataGrid));
 					checked
 					{
-						this.CountImportImport++;
+						this.CountImport++;
 						// R_1 checked means add and update: a prefix already saved is marked
 						// Modified and a new one Added. Unchecked, only new prefixes are marked
 						// Added, and existing ones stay Unchanged, so Da[0].Update leaves them.
 						if (R_1.Checked)
 						{
-							if (!Information.IsNothing(procedureSet.Tables[0].Rows.Find(role[0])))
-								role.SetModified();
+							if (!Information.IsNothing(procedureSet.Tables[0].Rows.Find(row[0])))
+								row.SetModified();
 							else
-								role.SetAdded();
+								row.SetAdded();
 						}
-						else if (Information.IsNothing(procedureSet.Tables[0].Rows.Find(role[0])))
-							role.SetAdded();
+						else if (Information.IsNothing(procedureSet.Tables[0].Rows.Find(row[0])))
+							row.SetAdded();
 						// The one-millisecond pause yields the thread on every row, so the total
 						// import time grows by at least the number of rows in milliseconds.
 						Thread.Sleep(1);
