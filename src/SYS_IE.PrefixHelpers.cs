@@ -580,8 +580,7 @@ namespace IE
         [System.Runtime.CompilerServices.SpecialName]
         private void AddPrefixRow(System.Data.DataRow r)
         {
-            var DataRowCollection = this.Ds.Tables[0].Rows;
-            DataRowCollection.Add(RuntimeHelpers.GetObjectValue(r["Prefix ID"]), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Description"])), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix Letter"])), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Number Length"]), 0), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Next Number"]), 0));
+            this.Ds.Tables[0].Rows.Add(RuntimeHelpers.GetObjectValue(r["Prefix ID"]), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Description"])), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix Letter"])), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Number Length"]), 0), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Next Number"]), 0));
         }
 
         /// <summary>
@@ -591,8 +590,7 @@ namespace IE
         [System.Runtime.CompilerServices.SpecialName]
         private void AddReceivableInvoicePrefixRow(System.Data.DataRow r)
         {
-            var DataRowCollection = this.Ds.Tables[1].Rows;
-            DataRowCollection.Add(RuntimeHelpers.GetObjectValue(r["Prefix ID"]), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Description"])), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix Letter"])), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Number Length"]), 0), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Next Number"]), 0), "AR-IN");
+            this.Ds.Tables[1].Rows.Add(RuntimeHelpers.GetObjectValue(r["Prefix ID"]), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Description"])), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix Letter"])), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Number Length"]), 0), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Next Number"]), 0), "AR-IN");
         }
 
         /// <summary>
@@ -601,8 +599,7 @@ namespace IE
         [System.Runtime.CompilerServices.SpecialName]
         private void AddPayablePaymentPrefixRow(System.Data.DataRow r)
         {
-            var DataRowCollection = this.Ds.Tables[1].Rows;
-            DataRowCollection.Add(RuntimeHelpers.GetObjectValue(r["Prefix ID"]), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Description"])), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix Letter"])), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Number Length"]), 0), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Next Number"]), 0), "AP-PY");
+            this.Ds.Tables[1].Rows.Add(RuntimeHelpers.GetObjectValue(r["Prefix ID"]), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Description"])), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix Letter"])), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Number Length"]), 0), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Next Number"]), 0), "AP-PY");
         }
 
         /// <summary>
@@ -611,8 +608,7 @@ namespace IE
         [System.Runtime.CompilerServices.SpecialName]
         private void AddReceivablePaymentPrefixRow(System.Data.DataRow r)
         {
-            var DataRowCollection = this.Ds.Tables[1].Rows;
-            DataRowCollection.Add(RuntimeHelpers.GetObjectValue(r["Prefix ID"]), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Description"])), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix Letter"])), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Number Length"]), 0), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Next Number"]), 0), "AR-PY");
+            this.Ds.Tables[1].Rows.Add(RuntimeHelpers.GetObjectValue(r["Prefix ID"]), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Description"])), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix Letter"])), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Number Length"]), 0), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Next Number"]), 0), "AR-PY");
         }
 
         /// <summary>
@@ -621,8 +617,7 @@ namespace IE
         [System.Runtime.CompilerServices.SpecialName]
         private void AddJournalEntryPrefixRow(System.Data.DataRow r)
         {
-            var DataRowCollection = this.Ds.Tables[1].Rows;
-            DataRowCollection.Add(RuntimeHelpers.GetObjectValue(r["Prefix ID"]), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Description"])), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix Letter"])), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Number Length"]), 0), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Next Number"]), 0), "GL-JE");
+            this.Ds.Tables[1].Rows.Add(RuntimeHelpers.GetObjectValue(r["Prefix ID"]), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Description"])), CustomClass.CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix Letter"])), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Number Length"]), 0), CustomClass.CustomModule.ToDouble(RuntimeHelpers.GetObjectValue(r["Next Number"]), 0), "GL-JE");
         }
     }
 }
