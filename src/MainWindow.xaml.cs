@@ -16,10 +16,10 @@ namespace IE
     public partial class MainWindow : Window
     {
         string[] alltext;
-        string T;
+        string Dates;
         DispatcherTimer DT = new DispatcherTimer();
         int now = 1;
-        List<J> N = new List<J>();
+        List<Candle> Points = new List<Candle>();
 
         public MainWindow()
         {
@@ -34,8 +34,8 @@ namespace IE
             GetPoint(alltext[now]);
             now--;
             JavaScriptSerializer serializerTo = new JavaScriptSerializer();
-            string data_To = serializerTo.Serialize(N);
-            ShowPanel.Document.InvokeScript("getdatafromday", new object[] { T, data_To });
+            string data_To = serializerTo.Serialize(Points);
+            ShowPanel.Document.InvokeScript("getdatafromday", new object[] { Dates, data_To });
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace IE
         /// parsed. This leaves the dates and the points in reverse file order, oldest first, in
         /// the same order.
         /// </summary>
-        private void A()
+        private void LoadPoints()
         {
             CreateFromTXT();
             now = alltext.Count() - 1;
@@ -132,14 +132,14 @@ namespace IE
         /// </summary>
         private void GetPoint(string text)
         {
-            string T = text.Replace("\"", "}").Replace(",","");
-            if (!String.IsNullOrWhiteSpace(T))
+            string line = text.Replace("\"", "}").Replace(",","");
+            if (!String.IsNullOrWhiteSpace(line))
             {
-                var Data = T.Split('}');
-                this.T = this.T + Data[1] + ",\r\n";
+                var fields = line.Split('}');
+                this.Dates = this.Dates + fields[1] + ",\r\n";
                 // The order is O from field three, C from field two, H from field four and L from
                 // field five, so the file's columns are taken as date, close, open, high, low.
-                N.Add(new J { O = Data[5], C =Data[3], H=Data[7], L=Data[9]}); ;
+                Points.Add(new Candle { O = fields[5], C =fields[3], H=fields[7], L=fields[9]});
             }
         }
 
@@ -149,11 +149,10 @@ namespace IE
         /// </summary>
         private void ShowPanel_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
-            A();
+            LoadPoints();
             JavaScriptSerializer serializerTo = new JavaScriptSerializer();
-            string data_To = serializerTo.Serialize(N);
-            var t = this.T.Insert(0, "").Insert(this.T.Length - 1, ""); ;
-            ShowPanel.Document.InvokeScript("getdatafromday", new object[] { t, data_To });
+            string data_To = serializerTo.Serialize(Points);
+            ShowPanel.Document.InvokeScript("getdatafromday", new object[] { Dates, data_To });
             ShowPanel.Document.InvokeScript("setheight", new object[] { $"{ShowPanel.Height}px"});
             ShowPanel.Document.InvokeScript("setwidth", new object[] { $"{ShowPanel.Width }px" });
             // The handler is attached only once the first size has been sent, so resizing before
