@@ -16,29 +16,29 @@ namespace IE
 {
 	public partial class SYS_IE : Form
 	{
-		internal partial class u
+		internal partial class LocationItemImportClosure
 		{
 			[SpecialName]
 			public void ShowProgress()
 			{
-				asb.lblLoading.Text = "Now importing " + asb.ProgressValue + " " + Conversions.ToString(checked(asa - 1)) + " of " + Conversions.ToString(arz) + " records";
-				asb.lblPer.Text = ((double)checked((asa - 1) * 100) / (double)arz).ToString("0.##") + " %";
+				_Me.lblLoading.Text = "Now importing " + _Me.ProgressValue + " " + Conversions.ToString(checked(lintCurRow - 1)) + " of " + Conversions.ToString(lintCount) + " records";
+				_Me.lblPer.Text = ((double)checked((lintCurRow - 1) * 100) / (double)lintCount).ToString("0.##") + " %";
 				checked
 				{
-					asb.pbPro.Value++;
+					_Me.pbPro.Value++;
 				}
 			}
 
 			[SpecialName]
 			public void ShowCompleted()
 			{
-				asb.lblLoading.Text = "Now importing " + asb.ProgressValue + " " + Conversions.ToString(checked(asa - 1)) + " of " + Conversions.ToString(arz) + " records";
-				asb.lblPer.Text = ((double)checked((asa - 1) * 100) / (double)arz).ToString("0.##") + " %";
-				asb.pbPro.Value = asb.pbPro.Maximum;
+				_Me.lblLoading.Text = "Now importing " + _Me.ProgressValue + " " + Conversions.ToString(checked(lintCurRow - 1)) + " of " + Conversions.ToString(lintCount) + " records";
+				_Me.lblPer.Text = ((double)checked((lintCurRow - 1) * 100) / (double)lintCount).ToString("0.##") + " %";
+				_Me.pbPro.Value = _Me.pbPro.Maximum;
 			}
 		}
 
-		internal partial class v
+		internal partial class AssetImportClosure
 		{
 			public DataSet Data;
 
@@ -46,7 +46,7 @@ namespace IE
 
 			public string MissingAccountColumn;
 
-			public m<l<object>, IEnumerable<DataRow>> Group;
+			public GroupEntry<ItemCodeKey<object>, IEnumerable<DataRow>> Group;
 
 			public int TotalRows;
 
@@ -57,7 +57,7 @@ namespace IE
 			public SYS_IE Owner;
 
 			[DebuggerNonUserCode]
-			public v(v other)
+			public AssetImportClosure(AssetImportClosure other)
 			{
 				if (other != null)
 				{
@@ -73,7 +73,7 @@ namespace IE
 			}
 
 			[DebuggerNonUserCode]
-			public v()
+			public AssetImportClosure()
 			{
 			}
 
@@ -292,7 +292,7 @@ namespace IE
 			[SpecialName]
 			public void MarkAssetRowState(DataRow r)
 			{
-				Owner.BeginInvoke(new a(ShowProgress));
+				Owner.BeginInvoke(new MethodInvoker(ShowProgress));
 				checked
 				{
 					CurrentRow++;

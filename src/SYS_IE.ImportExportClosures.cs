@@ -13,19 +13,19 @@ namespace IE
 {
     public partial class SYS_IE : Form
     {
-        internal partial class d
+        internal partial class ExportProgressClosure
         {
             [SpecialName]
-            public void apb()
+            public void ShowProgress()
             {
-                // The count shown is aoo - 1, so aoo runs one ahead of the records finished. With
-                // aoo = 11 and aon = 40 this reads "10 of 40" and "25 %". Both subtractions are
-                // checked, so an overflow throws OverflowException.
-                aot.lblLoading.Text = "Now exporting " + aot.ProgressValue + " " + Conversions.ToString(checked(aoo - 1)) + " of " + Conversions.ToString(aon) + " records";
-                // The percentage is computed in double. If aon is 0 this gives NaN or Infinity
+                // The count shown is lintCurRow - 1, so lintCurRow runs one ahead of the records
+                // finished. With lintCurRow = 11 and lintCount = 40 this reads "10 of 40" and
+                // "25 %". Both subtractions are checked, so an overflow throws OverflowException.
+                _Me.lblLoading.Text = "Now exporting " + _Me.ProgressValue + " " + Conversions.ToString(checked(lintCurRow - 1)) + " of " + Conversions.ToString(lintCount) + " records";
+                // The percentage is computed in double. If lintCount is 0 this gives NaN or Infinity
                 // text instead of throwing.
-                aot.lblPer.Text = ((double)checked((aoo - 1) * 100) / (double)aon).ToString("0.##") + " %";
-                ProgressBar pbPro = aot.pbPro;
+                _Me.lblPer.Text = ((double)checked((lintCurRow - 1) * 100) / (double)lintCount).ToString("0.##") + " %";
+                ProgressBar pbPro = _Me.pbPro;
                 // ProgressBar throws ArgumentOutOfRangeException once Value would pass Maximum.
                 // The number of calls must therefore stay at or below the Maximum set when the run
                 // starts.
@@ -33,13 +33,13 @@ namespace IE
             }
 
             [SpecialName]
-            public void apc()
+            public void ShowCompleted()
             {
-                aot.lblLoading.Text = "Now exporting " + aot.ProgressValue + " " + Conversions.ToString(checked(aoo - 1)) + " of " + Conversions.ToString(aon) + " records";
-                aot.lblPer.Text = ((double)checked((aoo - 1) * 100) / (double)aon).ToString("0.##") + " %";
+                _Me.lblLoading.Text = "Now exporting " + _Me.ProgressValue + " " + Conversions.ToString(checked(lintCurRow - 1)) + " of " + Conversions.ToString(lintCount) + " records";
+                _Me.lblPer.Text = ((double)checked((lintCurRow - 1) * 100) / (double)lintCount).ToString("0.##") + " %";
                 // Forces the bar to full at the end, even if fewer steps were counted than
                 // Maximum.
-                aot.pbPro.Value = aot.pbPro.Maximum;
+                _Me.pbPro.Value = _Me.pbPro.Maximum;
             }
         }
 
@@ -48,7 +48,7 @@ namespace IE
         /// being written, lintCount sizes the progress bar, and lintCurRow is the worksheet row
         /// being written.
         /// </summary>
-        internal class f
+        internal class ExportClosure
         {
             public DataSet leDataSet;
             public int loopStart;
@@ -57,12 +57,12 @@ namespace IE
             public SYS_IE _Me;
 
             [DebuggerNonUserCode]
-            public f()
+            public ExportClosure()
             {
             }
 
             [DebuggerNonUserCode]
-            public f(f other)
+            public ExportClosure(ExportClosure other)
             {
                 // A null source leaves every field at its default, so the caller must fill them
                 // before use.
@@ -78,15 +78,15 @@ namespace IE
 
             /// <summary>
             /// Holds the worksheet of the table currently being exported. Outer must point at the
-            /// owning f before apl or apm is called.
+            /// owning ExportClosure before WriteHeader or ResetProgress is called.
             /// </summary>
-            internal class g
+            internal class ExportSheetClosure
             {
                 public OfficeOpenXml.ExcelWorksheet WSheet;
-                public f Outer;
+                public ExportClosure Outer;
 
                 [DebuggerNonUserCode]
-                public g(g other)
+                public ExportSheetClosure(ExportSheetClosure other)
                 {
                     // Only WSheet is copied; Outer is not, and must be set again on the copy.
                     if (other != null)
@@ -96,12 +96,12 @@ namespace IE
                 }
 
                 [DebuggerNonUserCode]
-                public g()
+                public ExportSheetClosure()
                 {
                 }
 
                 [SpecialName]
-                public void apl(DataColumn Column)
+                public void WriteHeader(DataColumn Column)
                 {
                     // Excel rows and columns are 1-based, so the header goes in row 1 and the
                     // column gets IndexOf + 1. If Column is not in the table, IndexOf returns -1
@@ -113,7 +113,7 @@ namespace IE
                 }
 
                 [SpecialName]
-                public void apm()
+                public void ResetProgress()
                 {
                     // Value is reset to 0 before Maximum is changed, so Value is never left above
                     // a smaller Maximum.
@@ -125,14 +125,14 @@ namespace IE
                 /// Per-row state. Row is the DataRow being written, and SheetLocals supplies the
                 /// worksheet.
                 /// </summary>
-                internal class h
+                internal class ExportRowClosure
                 {
                     public DataRow Row;
-                    public f Outer;
-                    public g SheetLocals;
+                    public ExportClosure Outer;
+                    public ExportSheetClosure SheetLocals;
 
                     [DebuggerNonUserCode]
-                    public h(h other)
+                    public ExportRowClosure(ExportRowClosure other)
                     {
                         // Only Row is copied; Outer and SheetLocals must be set again on the copy.
                         if (other != null)
@@ -142,12 +142,12 @@ namespace IE
                     }
 
                     [DebuggerNonUserCode]
-                    public h()
+                    public ExportRowClosure()
                     {
                     }
 
                     [SpecialName]
-                    public void apq()
+                    public void ShowProgress()
                     {
                         // lintCurRow - 1 is the count of data rows because row 1 holds the header.
                         // Writing sheet row 5 reports "4 of lintCount".
@@ -158,7 +158,7 @@ namespace IE
                     }
 
                     [SpecialName]
-                    public void apr(DataColumn c)
+                    public void WriteCell(DataColumn c)
                     {
                         // The value is read by column name but placed by the column's index in the
                         // table at loopStart. Row must therefore belong to that table, or the
@@ -169,7 +169,7 @@ namespace IE
             }
 
             [SpecialName]
-            public void api()
+            public void ShowCompleted()
             {
                 _Me.lblLoading.Text = "Now exporting " + _Me.ProgressValue + " " + Conversions.ToString(checked(lintCurRow - 1)) + " of " + Conversions.ToString(lintCount) + " records";
                 _Me.lblPer.Text = ((double)checked((lintCurRow - 1) * 100) / (double)lintCount).ToString("0.##") + " %";
@@ -181,21 +181,21 @@ namespace IE
         /// Holds state for one prefix import. Tables[1] of leDataSet is searched by its primary
         /// key.
         /// </summary>
-        internal class k
+        internal class PrefixImportClosure
         {
             public DataSet leDataSet;
-            public j<i<string>, IEnumerable<DataRow>> toRtn;
+            public PrefixGroupEntry toRtn;
             public int lintCount;
             public int lintCurRow;
             public SYS_IE _Me;
 
             [DebuggerNonUserCode]
-            public k()
+            public PrefixImportClosure()
             {
             }
 
             [DebuggerNonUserCode]
-            public k(k other)
+            public PrefixImportClosure(PrefixImportClosure other)
             {
                 if (other != null)
                 {
@@ -208,7 +208,7 @@ namespace IE
             }
 
             [SpecialName]
-            public bool aqa(DataRow r)
+            public bool MatchesPrefix1(DataRow r)
             {
                 // The cell is upper-cased but compared in binary mode (false). It matches only if
                 // PrefixGroup.Prefix is already upper case. NullOK is applied before UCase so that
@@ -217,14 +217,14 @@ namespace IE
             }
 
             [SpecialName]
-            public void aqb()
+            public void ResetProgress()
             {
                 _Me.pbPro.Value = 0;
                 _Me.pbPro.Maximum = lintCount;
             }
 
             [SpecialName]
-            public void aqc()
+            public void ShowProgress()
             {
                 _Me.lblLoading.Text = "Now importing " + _Me.ProgressValue + " " + Conversions.ToString(checked(lintCurRow - 1)) + " of " + Conversions.ToString(lintCount) + " records";
                 _Me.lblPer.Text = ((double)checked((lintCurRow - 1) * 100) / (double)lintCount).ToString("0.##") + " %";
@@ -233,7 +233,7 @@ namespace IE
             }
 
             [SpecialName]
-            public void aqd(DataRow r)
+            public void MarkPrefixTypeRowState(DataRow r)
             {
                 // R_1 checked means add and update. A row found in Tables[1] is marked Modified
                 // and any other row is marked Added. Unchecked, only rows missing from Tables[1]
@@ -254,7 +254,7 @@ namespace IE
             }
 
             [SpecialName]
-            public void aqe()
+            public void ShowCompleted()
             {
                 _Me.lblLoading.Text = "Now importing " + _Me.ProgressValue + " " + Conversions.ToString(checked(lintCurRow - 1)) + " of " + Conversions.ToString(lintCount) + " records";
                 _Me.lblPer.Text = ((double)checked((lintCurRow - 1) * 100) / (double)lintCount).ToString("0.##") + " %";
@@ -262,56 +262,57 @@ namespace IE
             }
 
             [SpecialName]
-            public bool aqf(DataRow r)
+            public bool MatchesPrefix2(DataRow r)
             {
-                // Same match rule as aqa: the upper-cased Prefix ID must equal Prefix exactly.
+                // Same match rule as MatchesPrefix1: the upper-cased Prefix ID must equal Prefix
+                // exactly.
                 return Operators.CompareString(Strings.UCase(CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix ID"]))), toRtn.PrefixGroup.Prefix, false) == 0;
             }
 
             [SpecialName]
-            public bool aqg(DataRow r)
-            {
-                return Operators.CompareString(Strings.UCase(CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix ID"]))), toRtn.PrefixGroup.Prefix, false) == 0;
-            }
-
-            [SpecialName]
-            public bool aqh(DataRow r)
+            public bool MatchesPrefix3(DataRow r)
             {
                 return Operators.CompareString(Strings.UCase(CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix ID"]))), toRtn.PrefixGroup.Prefix, false) == 0;
             }
 
             [SpecialName]
-            public bool aqi(DataRow r)
+            public bool MatchesPrefix4(DataRow r)
             {
                 return Operators.CompareString(Strings.UCase(CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix ID"]))), toRtn.PrefixGroup.Prefix, false) == 0;
             }
 
             [SpecialName]
-            public bool aqj(DataRow r)
+            public bool MatchesPrefix5(DataRow r)
             {
                 return Operators.CompareString(Strings.UCase(CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix ID"]))), toRtn.PrefixGroup.Prefix, false) == 0;
             }
 
             [SpecialName]
-            public bool aqk(DataRow r)
+            public bool MatchesPrefix6(DataRow r)
             {
                 return Operators.CompareString(Strings.UCase(CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix ID"]))), toRtn.PrefixGroup.Prefix, false) == 0;
             }
 
             [SpecialName]
-            public bool aql(DataRow r)
+            public bool MatchesPrefix7(DataRow r)
             {
                 return Operators.CompareString(Strings.UCase(CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix ID"]))), toRtn.PrefixGroup.Prefix, false) == 0;
             }
 
             [SpecialName]
-            public bool aqm(DataRow r)
+            public bool MatchesPrefix8(DataRow r)
             {
                 return Operators.CompareString(Strings.UCase(CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix ID"]))), toRtn.PrefixGroup.Prefix, false) == 0;
             }
 
             [SpecialName]
-            public bool aqn(DataRow r)
+            public bool MatchesPrefix9(DataRow r)
+            {
+                return Operators.CompareString(Strings.UCase(CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix ID"]))), toRtn.PrefixGroup.Prefix, false) == 0;
+            }
+
+            [SpecialName]
+            public bool MatchesPrefix10(DataRow r)
             {
                 return Operators.CompareString(Strings.UCase(CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Prefix ID"]))), toRtn.PrefixGroup.Prefix, false) == 0;
             }
@@ -320,15 +321,15 @@ namespace IE
         /// <summary>
         /// Holds state for an import keyed on a code compared with toRtn.Name.ItemCode.
         /// </summary>
-        internal class n
+        internal class ItemCodeImportClosure
         {
-            public m<l<object>, IEnumerable<DataRow>> toRtn;
+            public GroupEntry<ItemCodeKey<object>, IEnumerable<DataRow>> toRtn;
             public int lintCount;
             public int lintCurRow;
             public SYS_IE _Me;
 
             [DebuggerNonUserCode]
-            public n(n other)
+            public ItemCodeImportClosure(ItemCodeImportClosure other)
             {
                 if (other != null)
                 {
@@ -340,12 +341,12 @@ namespace IE
             }
 
             [DebuggerNonUserCode]
-            public n()
+            public ItemCodeImportClosure()
             {
             }
 
             [SpecialName]
-            public bool aqv(DataRow r)
+            public bool MatchesItemCode(DataRow r)
             {
                 // The second column (index 1) is read by position, so column order in the source
                 // table matters. Only the cell is upper-cased; ItemCode must already be upper case
@@ -354,14 +355,14 @@ namespace IE
             }
 
             [SpecialName]
-            public void aqw()
+            public void ResetProgress()
             {
                 _Me.pbPro.Value = 0;
                 _Me.pbPro.Maximum = lintCount;
             }
 
             [SpecialName]
-            public void aqx()
+            public void ShowProgress()
             {
                 _Me.lblLoading.Text = "Now importing " + _Me.ProgressValue + " " + Conversions.ToString(checked(lintCurRow - 1)) + " of " + Conversions.ToString(lintCount) + " records";
                 _Me.lblPer.Text = ((double)checked((lintCurRow - 1) * 100) / (double)lintCount).ToString("0.##") + " %";
@@ -370,7 +371,7 @@ namespace IE
             }
 
             [SpecialName]
-            public void aqy()
+            public void ShowCompleted()
             {
                 _Me.lblLoading.Text = "Now importing " + _Me.ProgressValue + " " + Conversions.ToString(checked(lintCurRow - 1)) + " of " + Conversions.ToString(lintCount) + " records";
                 _Me.lblPer.Text = ((double)checked((lintCurRow - 1) * 100) / (double)lintCount).ToString("0.##") + " %";
@@ -382,16 +383,16 @@ namespace IE
         /// Holds state for the vendor group import. Tables[1] is searched for accounts and
         /// Tables[2] for existing groups.
         /// </summary>
-        internal class p
+        internal class VendorGroupImportClosure
         {
             public DataSet leDataSet;
-            public m<l<object>, IEnumerable<DataRow>> toRtn;
+            public GroupEntry<ItemCodeKey<object>, IEnumerable<DataRow>> toRtn;
             public int lintCount;
             public int lintCurRow;
             public SYS_IE _Me;
 
             [DebuggerNonUserCode]
-            public p(p other)
+            public VendorGroupImportClosure(VendorGroupImportClosure other)
             {
                 if (other != null)
                 {
@@ -404,18 +405,18 @@ namespace IE
             }
 
             [DebuggerNonUserCode]
-            public p()
+            public VendorGroupImportClosure()
             {
             }
 
             [SpecialName]
-            public bool are(DataRow r)
+            public bool MatchesGroupName(DataRow r)
             {
                 return Operators.ConditionalCompareObjectEqual(RuntimeHelpers.GetObjectValue(Strings.UCase(CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Vendor Group Name"])))), toRtn.Name.ItemCode, false);
             }
 
             [SpecialName]
-            public bool arf(DataRow r)
+            public bool IsPayableAccountMissing(DataRow r)
             {
                 // True when the Payable Account is non-blank after trimming and not found in
                 // Tables[1]. A blank account is never reported. The non-short-circuit & means Find
@@ -424,14 +425,14 @@ namespace IE
             }
 
             [SpecialName]
-            public void arg()
+            public void ResetProgress()
             {
                 _Me.pbPro.Value = 0;
                 _Me.pbPro.Maximum = lintCount;
             }
 
             [SpecialName]
-            public void arh()
+            public void ShowProgress()
             {
                 _Me.lblLoading.Text = "Now importing " + _Me.ProgressValue + " " + Conversions.ToString(checked(lintCurRow - 1)) + " of " + Conversions.ToString(lintCount) + " records";
                 _Me.lblPer.Text = ((double)checked((lintCurRow - 1) * 100) / (double)lintCount).ToString("0.##") + " %";
@@ -440,11 +441,11 @@ namespace IE
             }
 
             [SpecialName]
-            public void ari(DataRow r)
+            public void MarkGroupRowState(DataRow r)
             {
-                // Same add-or-update rule as aqd, keyed on var_type, var_groupid and
-                // var_subgroupid in that order. This needs a three-column primary key on
-                // Tables[2].
+                // Same add-or-update rule as MarkPrefixTypeRowState, keyed on var_type,
+                // var_groupid and var_subgroupid in that order. This needs a three-column primary
+                // key on Tables[2].
                 if (_Me.R_1.Checked)
                 {
                     if (!Information.IsNothing(leDataSet.Tables[2].Rows.Find(new[] { RuntimeHelpers.GetObjectValue(r["var_type"]), RuntimeHelpers.GetObjectValue(r["var_groupid"]), RuntimeHelpers.GetObjectValue(r["var_subgroupid"]) })))
@@ -457,7 +458,7 @@ namespace IE
             }
 
             [SpecialName]
-            public void arj()
+            public void ShowCompleted()
             {
                 _Me.lblLoading.Text = "Now importing " + _Me.ProgressValue + " " + Conversions.ToString(checked(lintCurRow - 1)) + " of " + Conversions.ToString(lintCount) + " records";
                 _Me.lblPer.Text = ((double)checked((lintCurRow - 1) * 100) / (double)lintCount).ToString("0.##") + " %";
@@ -466,19 +467,19 @@ namespace IE
         }
 
         /// <summary>
-        /// Holds state for the customer group import. It follows the same layout and rules as p,
-        /// but uses receivable accounts.
+        /// Holds state for the customer group import. It follows the same layout and rules as
+        /// VendorGroupImportClosure, but uses receivable accounts.
         /// </summary>
-        internal class q
+        internal class CustomerGroupImportClosure
         {
             public DataSet leDataSet;
-            public m<l<object>, IEnumerable<DataRow>> toRtn;
+            public GroupEntry<ItemCodeKey<object>, IEnumerable<DataRow>> toRtn;
             public int lintCount;
             public int lintCurRow;
             public SYS_IE _Me;
 
             [DebuggerNonUserCode]
-            public q(q other)
+            public CustomerGroupImportClosure(CustomerGroupImportClosure other)
             {
                 if (other != null)
                 {
@@ -491,18 +492,18 @@ namespace IE
             }
 
             [DebuggerNonUserCode]
-            public q()
+            public CustomerGroupImportClosure()
             {
             }
 
             [SpecialName]
-            public bool arp(DataRow r)
+            public bool MatchesGroupName(DataRow r)
             {
                 return Operators.ConditionalCompareObjectEqual(RuntimeHelpers.GetObjectValue(Strings.UCase(CustomModule.NullOK(RuntimeHelpers.GetObjectValue(r["Customer Group Name"])))), toRtn.Name.ItemCode, false);
             }
 
             [SpecialName]
-            public bool arq(DataRow r)
+            public bool IsReceivableAccountMissing(DataRow r)
             {
                 // True when a non-blank Receivable Account is missing from Tables[1]. Blank
                 // accounts are never flagged.
@@ -510,14 +511,14 @@ namespace IE
             }
 
             [SpecialName]
-            public void arr()
+            public void ResetProgress()
             {
                 _Me.pbPro.Value = 0;
                 _Me.pbPro.Maximum = lintCount;
             }
 
             [SpecialName]
-            public void ars()
+            public void ShowProgress()
             {
                 _Me.lblLoading.Text = "Now importing " + _Me.ProgressValue + " " + Conversions.ToString(checked(lintCurRow - 1)) + " of " + Conversions.ToString(lintCount) + " records";
                 _Me.lblPer.Text = ((double)checked((lintCurRow - 1) * 100) / (double)lintCount).ToString("0.##") + " %";
@@ -526,7 +527,7 @@ namespace IE
             }
 
             [SpecialName]
-            public void art(DataRow r)
+            public void MarkGroupRowState(DataRow r)
             {
                 // R_1 selects whether existing groups in Tables[2] are marked Modified as well as
                 // new ones marked Added.
@@ -542,7 +543,7 @@ namespace IE
             }
 
             [SpecialName]
-            public void aru()
+            public void ShowCompleted()
             {
                 _Me.lblLoading.Text = "Now importing " + _Me.ProgressValue + " " + Conversions.ToString(checked(lintCurRow - 1)) + " of " + Conversions.ToString(lintCount) + " records";
                 _Me.lblPer.Text = ((double)checked((lintCurRow - 1) * 100) / (double)lintCount).ToString("0.##") + " %";
@@ -550,16 +551,16 @@ namespace IE
             }
         }
 
-        internal partial class u
+        internal partial class LocationItemImportClosure
         {
             public DataSet leDataSet;
-            public m<t<object, object>, IEnumerable<DataRow>> toRtn;
+            public GroupEntry<LocationItemKey<object, object>, IEnumerable<DataRow>> toRtn;
             public int lintCount;
             public int lintCurRow;
             public SYS_IE _Me;
 
             [DebuggerNonUserCode]
-            public u(u other)
+            public LocationItemImportClosure(LocationItemImportClosure other)
             {
                 if (other != null)
                 {
@@ -572,7 +573,7 @@ namespace IE
             }
 
             [DebuggerNonUserCode]
-            public u()
+            public LocationItemImportClosure()
             {
             }
 
@@ -581,20 +582,20 @@ namespace IE
             /// primary key on Tables[0].
             /// </summary>
             [SpecialName]
-            public bool asc(DataRow r)
+            public bool IsPosLocationMissing(DataRow r)
             {
                 return Information.IsNothing(leDataSet.Tables[0].Rows.Find(RuntimeHelpers.GetObjectValue(r["POS Location Id"])));
             }
 
             [SpecialName]
-            public bool asd(DataRow r)
+            public bool IsItemMissing(DataRow r)
             {
                 // Returns true when the Item Id is absent from Tables[1].
                 return Information.IsNothing(leDataSet.Tables[1].Rows.Find(RuntimeHelpers.GetObjectValue(r["Item Id"])));
             }
 
             [SpecialName]
-            public bool ase(DataRow r)
+            public bool MatchesLocationItem(DataRow r)
             {
                 // Matches only when both the first column equals LOCID and the second equals
                 // ITEMID. The cells are upper-cased and compared in binary mode, so the columns
@@ -603,14 +604,14 @@ namespace IE
             }
 
             [SpecialName]
-            public bool asf(DataRow r)
+            public bool IsStockLocationMissing(DataRow r)
             {
                 // Returns true when the Stock Location Id is absent from Tables[0].
                 return Information.IsNothing(leDataSet.Tables[0].Rows.Find(RuntimeHelpers.GetObjectValue(r["Stock Location Id"])));
             }
 
             [SpecialName]
-            public void asg()
+            public void ResetProgress()
             {
                 _Me.pbPro.Value = 0;
                 _Me.pbPro.Maximum = lintCount;
