@@ -112,7 +112,7 @@ namespace IE
             }));
         }
 
-        public void ProgressBar()
+        public void ResetProgress()
         {
             pbPro.Value = 0;
             pbPro.Maximum = CountRows;
@@ -121,7 +121,7 @@ namespace IE
         /// <summary>
         /// Shows the count reached; the bar follows it and stays within its ends.
         /// </summary>
-        public void LabelDataGrid()
+        public void ShowProgress()
         {
             lblLoading.Text = "Now importing " + ProgressValue + " " + Conversions.ToString(checked(CountImport - 1)) + " of " + Conversions.ToString(CountRows) + " records";
             lblPer.Text = ((double)checked((CountImport - 1) * 100) / (double)CountRows).ToString("0.##") + " %";

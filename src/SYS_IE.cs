@@ -439,7 +439,7 @@ namespace IE
 				this.CountImport = 1;
 				// BeginInvoke queues the call on the form's UI thread and returns without waiting
 				// for it.
-				BeginInvoke(new MethodInvoker(this.ProgressBar));
+				BeginInvoke(new MethodInvoker(this.ResetProgress));
 				// AddPrefixRow leaves each row Added. AcceptChanges turns them all into
 				// Unchanged so that the SetModified and SetAdded calls below are valid.
 				Ds.Tables[0].AcceptChanges();
@@ -447,7 +447,7 @@ namespace IE
 				{
 					// Each queued label refresh reads CountImport whenever it actually runs,
 					// so the number shown can lag behind the loop.
-					BeginInvoke(new MethodInvoker(this.LabelDataGrid));
+					BeginInvoke(new MethodInvoker(this.ShowProgress));
 					checked
 					{
 						this.CountImport++;
@@ -505,7 +505,7 @@ namespace IE
 					return;
 				}
 				// One last label refresh, queued after both updates have finished.
-				BeginInvoke(new MethodInvoker(this.LabelDataGrid));
+				BeginInvoke(new MethodInvoker(this.ShowProgress));
 				// The form closes only when both adapter updates return without throwing and
 				// every row of Ds.Tables[0] was saved.
 				this.CloseForm("import");
@@ -514,7 +514,7 @@ namespace IE
 			{
 				// Any exception thrown by a sheet read, a conversion, or Da[1].Update ends up
 				// here. The label is refreshed and the form is reset before the message is shown.
-				BeginInvoke(new MethodInvoker(this.LabelDataGrid));
+				BeginInvoke(new MethodInvoker(this.ShowProgress));
 				EndProcess();
 				Interaction.MsgBox("Error: " + ex.Message, MsgBoxStyle.Critical, CustomModule.AppMsg);
 			}
